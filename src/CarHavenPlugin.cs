@@ -1,9 +1,6 @@
 using System;
 using Nop.Core;
-using Nop.Core.Domain.Localization;
 using Nop.Core.Domain.Media;
-using Nop.Core.Domain.Security;
-using Nop.Core.Domain.Seo;
 using Nop.Core.Infrastructure;
 using Nop.Services.Configuration;
 using Nop.Services.Media;
