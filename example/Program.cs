@@ -55,8 +55,10 @@ app.MapGet("/Admin", async (IEnumerable<IConsumer<AdminMenuEvent>> consumers) =>
     foreach (var consumer in consumers)
         await consumer.HandleEventAsync(adminMenuEvent);
 
-    static string Menu(IEnumerable<AdminMenuItem> items) => "<ul>" + string.Concat(items.Where(item => item.Visible).Select(item =>
-        $"<li>{(item.Url == null ? WebUtility.HtmlEncode(item.Title) : $"<a href=\"{WebUtility.HtmlEncode(item.Url.TrimStart('~'))}\"{(item.OpenUrlInNewTab ? " target=\"_blank\"" : "")}>{WebUtility.HtmlEncode(item.Title)}</a>")}{Menu(item.ChildNodes)}</li>")) + "</ul>";
+    static string Link(AdminMenuItem item) => item.Url == null ? WebUtility.HtmlEncode(item.Title) :
+        $"<a href=\"{WebUtility.HtmlEncode(item.Url.TrimStart('~'))}\"{(item.OpenUrlInNewTab ? " target=\"_blank\"" : "")}>{WebUtility.HtmlEncode(item.Title)}</a>";
+    static string Menu(IEnumerable<AdminMenuItem> items) =>
+        "<ul>" + string.Concat(items.Where(item => item.Visible).Select(item => $"<li>{Link(item)}{Menu(item.ChildNodes)}</li>")) + "</ul>";
 
     var configurationPageUrl = WebUtility.HtmlEncode(plugin.GetConfigurationPageUrl());
     return Results.Content($"<h1>Admin</h1>{Menu(adminMenuEvent.ThemeChildNodes)}<p>Car Haven: <a href=\"{configurationPageUrl}\">{configurationPageUrl}</a></p>" +
