@@ -114,7 +114,7 @@ public class CarHavenController : WelviNorAdminController
 
     public async Task<IActionResult> Configure()
     {
-        if (!await _permissionService.AuthorizeAsync("ManageWelviNorCarHaven"))
+        if (!await _permissionService.AuthorizeAsync(CarHavenPermissionProvider.MANAGE_CAR_HAVEN))
             return AccessDeniedView();
 
         var storeId = await _storeContext.GetActiveStoreScopeConfigurationAsync();
@@ -140,7 +140,7 @@ public class CarHavenController : WelviNorAdminController
     [EditAccess(false)]
     public async Task<IActionResult> Configure(ConfigurationModel model)
     {
-        if (!await _permissionService.AuthorizeAsync("ManageWelviNorCarHaven"))
+        if (!await _permissionService.AuthorizeAsync(CarHavenPermissionProvider.MANAGE_CAR_HAVEN))
             return AccessDeniedView();
 
         var storeScope = await _storeContext.GetActiveStoreScopeConfigurationAsync();
