@@ -38,7 +38,7 @@ namespace WelviNor.Plugin.Theme.CarHaven
 
         #endregion
 
-        #region private methodds
+        #region Private methods
         private async Task CreateSampleDataAsync()
         {
             var sampleImagesPath = _fileProvider.MapPath("~/Plugins/WelviNor.Plugin.Theme.CarHaven/Content/");
